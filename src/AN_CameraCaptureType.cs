@@ -1,0 +1,7 @@
+/// <summary>
+/// Thumbnail and full-size photo capture kinds.
+/// </summary>
+public enum AN_CameraCaptureType {
+	Thumbnail,
+	FullSizePhoto
+}
