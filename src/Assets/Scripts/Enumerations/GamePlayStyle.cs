@@ -3,7 +3,8 @@ namespace Assets.Scripts.Enumerations
     public enum GamePlayStyle
     {
         Arcade,
-        Classic
+        Classic,
+        NonJuggle
     }
 
     /// <summary>

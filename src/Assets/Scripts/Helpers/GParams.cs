@@ -1,8 +1,6 @@
 using Assets.Scripts.Cameras;
 using Assets.Scripts.Enumerations;
 using Assets.Scripts.Managers;
-using Assets.Scripts.Managers.MenuViewStateHandlers;
-using Assets.Scripts.Managers.ViewManagers;
 using Assets.Scripts.MonoBehaviours;
 using Assets.Scripts.Players;
 using UnityEngine;

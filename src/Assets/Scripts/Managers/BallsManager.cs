@@ -282,7 +282,7 @@ namespace Assets.Scripts.Managers
             if (player.Rod.Type == Enumerations.RodType.Forward)
             {
                 float x;
-                if ((GameManager.Inst.TiltMode != Enumerations.TiltMode.NoTilt) && (player.Rod.Team == Enumerations.PlayersTeam.Team1))
+                if ((GameManager.Inst.TiltMode != Enumerations.TiltMode.None) && (player.Rod.Team == Enumerations.PlayersTeam.Team1))
                 {
                     x = getOptimalKickTargetPointX_GateSide(ball);
                     outIsSideKick = true;

@@ -475,6 +475,14 @@ namespace Assets.Scripts.Settings
                 {
                     res.ClassicMode_ExpertT2 = PlayerPrefs.GetInt("ClassicMode_ExpertT2");
                 }
+                if (PlayerPrefs.HasKey("ClassicMode_GodT1"))
+                {
+                    res.ClassicMode_GodT1 = PlayerPrefs.GetInt("ClassicMode_GodT1");
+                }
+                if (PlayerPrefs.HasKey("ClassicMode_GodT2"))
+                {
+                    res.ClassicMode_GodT2 = PlayerPrefs.GetInt("ClassicMode_GodT2");
+                }
             }
             catch
             {
