@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using Assets.Scripts.Enumerations;
 using Assets.Scripts.Managers;
 using Example;
 using UnityEngine;
@@ -35,7 +36,8 @@ namespace Tests
         }
 
         /// <summary>
-        /// Statics as a new process has them, over the same settings file.
+        /// Statics as a new process has them, over the same settings file: every static field is
+        /// cleared, then set again by its type's initializer.
         /// </summary>
         public static void Restart()
         {
@@ -52,9 +54,13 @@ namespace Tests
                         field.SetValue(null, null);
                     }
                 }
+                // Reflection won't run a type initializer twice; calling its code directly does.
                 if (type.TypeInitializer != null)
                 {
-                    type.TypeInitializer.Invoke(null, null);
+                    unsafe
+                    {
+                        ((delegate*<void>)type.TypeInitializer.MethodHandle.GetFunctionPointer())();
+                    }
                 }
             }
         }
@@ -86,7 +92,7 @@ namespace Tests
         /// <summary>
         /// Runs frames until the menu settles in the state.
         /// </summary>
-        public void WaitFor(Assets.Scripts.Enumerations.MenuManagerState state)
+        public void WaitFor(MenuManagerState state)
         {
             WaitUntil(() => MenuManager.Inst.IsState(state));
         }
@@ -98,6 +104,20 @@ namespace Tests
                 Engine.Frame();
             }
             Assert.True(condition(), "not reached in " + maxFrames + " frames; menu " + MenuManager.Inst.State);
+        }
+
+        /// <summary>
+        /// From the main menu through the level menu and the start screen into a match.
+        /// </summary>
+        public void StartArcadeMatch()
+        {
+            WaitFor(MenuManagerState.MainMenu);
+            Do("click MainMenu_Play");
+            WaitFor(MenuManagerState.ArcadeModeMenu);
+            Do("click ArcadeModeMenu_Play");
+            WaitFor(MenuManagerState.ArcadeModeMenuStart);
+            Do("click ArcadeModeMenuStart_Play");
+            WaitFor(MenuManagerState.GameMenu);
         }
 
         public static string Text(string name)
