@@ -63,6 +63,7 @@ namespace Tests
 
             game.Do("click MainMenu_Sound", "wait 40");
             Assert.Equal("Button_SoundOff_Material", Game.Material("MainMenu_Sound"));
+            Assert.Equal(new[] { "Kick" }, AudioSource.played);
             int played = AudioSource.played.Count;
             game.Do("click MainMenu_Settings");
             Assert.Equal(played, AudioSource.played.Count);

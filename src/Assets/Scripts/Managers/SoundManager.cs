@@ -29,10 +29,8 @@ namespace Assets.Scripts.Managers
 
         public void Play(SoundType soundType, float volume = 1, bool playIfSoundOff = false)
         {
-            // Plays when sound is on and playIfSoundOff is false, or when sound is off and
-            // playIfSoundOff is true; a sound forced with playIfSoundOff is therefore silent while
-            // sound is on.
-            if (StoredSettings.Inst.IsSoundOn == playIfSoundOff)
+            // Plays while sound is on, and while it is off only when playIfSoundOff is set.
+            if (!StoredSettings.Inst.IsSoundOn && !playIfSoundOff)
             {
                 return;
             }
