@@ -145,7 +145,6 @@ namespace UnityEngine
 
     public static class Debug
     {
-        public static void Log(object message) { Application.log(Convert.ToString(message), LogType.Log); }
         public static void LogError(object message) { Application.log(Convert.ToString(message), LogType.Error); }
     }
 
