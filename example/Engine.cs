@@ -126,9 +126,10 @@ namespace Example
                 joint.transform.position = rod.Value + joint.secondaryAxis * next;
             }
 
+            BoxCollider[] boxes = UnityEngine.Object.FindObjectsOfType<BoxCollider>();
             foreach (SphereCollider sphere in UnityEngine.Object.FindObjectsOfType<SphereCollider>())
             {
-                foreach (BoxCollider box in UnityEngine.Object.FindObjectsOfType<BoxCollider>())
+                foreach (BoxCollider box in boxes)
                 {
                     if (box.gameObject == sphere.gameObject || Physics.isIgnored(sphere, box))
                     {
