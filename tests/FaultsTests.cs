@@ -77,10 +77,7 @@ namespace Tests
             Assert.True(MenuManager.Inst.IsState(MenuManagerState.MainMenu));
             Assert.DoesNotContain("Kick", AudioSource.played);
 
-            game.Do("click MainMenu_Play");
-            game.WaitFor(MenuManagerState.ArcadeModeMenu);
-            game.Do("click ArcadeModeMenu_Play");
-            game.WaitFor(MenuManagerState.ArcadeModeMenuStart);
+            game.OpenArcadeStartScreen();
             int kicks = AudioSource.played.Count(v => v == "Kick");
             game.Do("key Escape");
             Assert.Equal(kicks + 1, AudioSource.played.Count(v => v == "Kick"));

@@ -66,7 +66,7 @@ namespace Tests
         }
 
         /// <summary>
-        /// Launches the game on a new settings file, or on the current one after a restart.
+        /// Launches the game on a new settings file holding the given lines.
         /// </summary>
         public static Game Start(params string[] settings)
         {
@@ -74,6 +74,9 @@ namespace Tests
             return Launch();
         }
 
+        /// <summary>
+        /// Launches the game on the current settings file, as after a restart.
+        /// </summary>
         public static Game Launch()
         {
             var game = new Game { Engine = new Engine() };
@@ -107,15 +110,23 @@ namespace Tests
         }
 
         /// <summary>
-        /// From the main menu through the level menu and the start screen into a match.
+        /// From the main menu through the level menu to the arcade start screen.
         /// </summary>
-        public void StartArcadeMatch()
+        public void OpenArcadeStartScreen()
         {
             WaitFor(MenuManagerState.MainMenu);
             Do("click MainMenu_Play");
             WaitFor(MenuManagerState.ArcadeModeMenu);
             Do("click ArcadeModeMenu_Play");
             WaitFor(MenuManagerState.ArcadeModeMenuStart);
+        }
+
+        /// <summary>
+        /// From the main menu through the level menu and the start screen into a match.
+        /// </summary>
+        public void StartArcadeMatch()
+        {
+            OpenArcadeStartScreen();
             Do("click ArcadeModeMenuStart_Play");
             WaitFor(MenuManagerState.GameMenu);
         }

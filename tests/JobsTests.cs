@@ -165,11 +165,7 @@ namespace Tests
         public void ArcadeStartScreenShowsLevelSkillAndSpeedWithStars()
         {
             var game = Game.Start();
-            game.WaitFor(MenuManagerState.MainMenu);
-            game.Do("click MainMenu_Play");
-            game.WaitFor(MenuManagerState.ArcadeModeMenu);
-            game.Do("click ArcadeModeMenu_Play");
-            game.WaitFor(MenuManagerState.ArcadeModeMenuStart);
+            game.OpenArcadeStartScreen();
 
             Assert.Equal("LEVEL 1", Game.Text("ArcadeModeMenuStart_Level"));
             Assert.Equal("2%", Game.Text("ArcadeModeMenuStart_OpponentSkills"));
