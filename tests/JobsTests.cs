@@ -4,6 +4,7 @@ using Assets.Scripts.Enumerations;
 using Assets.Scripts.Helpers;
 using Assets.Scripts.Managers;
 using Assets.Scripts.Managers.AdvertisementManagers;
+using Assets.Scripts.MonoBehaviours;
 using Assets.Scripts.Players;
 using Assets.Scripts.Settings;
 using UnityEngine;
@@ -61,6 +62,8 @@ namespace Tests
             var game = Game.Start();
             game.WaitFor(MenuManagerState.MainMenu);
 
+            // A flip shown with a rotation material ends on the new sound state's face.
+            GameObject.Find("MainMenu_Sound").GetComponent<MenuItemRotateOnClick>().RotationMaterial = GameObjectsCache.Inst.Material_Button_120x120;
             game.Do("click MainMenu_Sound", "wait 40");
             Assert.Equal("Button_SoundOff_Material", Game.Material("MainMenu_Sound"));
             Assert.Equal(new[] { "Kick" }, AudioSource.played);

@@ -418,10 +418,13 @@ namespace Assets.Scripts.Managers
             double maxGap = 0d;
             double centralPt = 0d;
             // Looks for the widest gap between neighboring shadows whose middle is inside the
-            // gate; overlapping shadows give no gap.
+            // gate; overlapping shadows give no gap. A gap starts where every shadow before it
+            // ends, so one shadow lying inside a wider one opens none.
+            double coveredToX = double.MinValue;
             for (int i = 1; i < targetXPts.Count; i++)
             {
-                double x1 = targetXPts[i - 1][1];
+                coveredToX = Math.Max(coveredToX, targetXPts[i - 1][1]);
+                double x1 = coveredToX;
                 double x2 = targetXPts[i][0];
 
                 if (x1 >= x2)
@@ -445,7 +448,7 @@ namespace Assets.Scripts.Managers
             if (targetXPtsInGate.Count > 0)
             {
                 double minX = targetXPtsInGate[0][0];
-                double maxX = targetXPtsInGate[targetXPtsInGate.Count - 1][1];
+                double maxX = targetXPtsInGate.Max(v => v[1]);
 
                 double firstGapToBorder = Math.Abs(-gateMaxPtX - minX);
                 double firstGap = Math.Abs(gateMaxPtX - maxX);

@@ -61,8 +61,8 @@ namespace Assets.Scripts.MonoBehaviours
             _backGameObject = backTransform == null ? null : backTransform.gameObject;
             _textMesh = textTransform == null ? null : textTransform.gameObject.GetComponent<TextMesh>();
 
-            // Initial materials are cached so they can be restored once a flip ends, since
-            // RotationMaterial temporarily replaces them.
+            // Materials are cached so they can be restored once a flip ends, since
+            // RotationMaterial temporarily replaces them; each flip caches them again.
             _frontMaterialInitial = _frontGameObject == null ? null : _frontGameObject.renderer.material;
             _backMaterialInitial = _backGameObject == null ? null : _backGameObject.renderer.material;
 
@@ -105,6 +105,7 @@ namespace Assets.Scripts.MonoBehaviours
                 {
                     if (_frontGameObject.renderer.material != RotationMaterial)
                     {
+                        _frontMaterialInitial = _frontGameObject.renderer.material;
                         _frontGameObject.renderer.material = RotationMaterial;
                     }
                 }
@@ -113,6 +114,7 @@ namespace Assets.Scripts.MonoBehaviours
                 {
                     if (_backGameObject.renderer.material != RotationMaterial)
                     {
+                        _backMaterialInitial = _backGameObject.renderer.material;
                         _backGameObject.renderer.material = RotationMaterial;
                     }
                 }
@@ -166,8 +168,9 @@ namespace Assets.Scripts.MonoBehaviours
                 _lastPlaneSide = side;
             }
 
-            // Runs on the same tick that _isRotate goes false, so the original materials come back
-            // as soon as the flip finishes.
+            // Runs on the same tick that _isRotate goes false, so the materials last shown before
+            // RotationMaterial (a sound button's new on/off face among them) come back as soon as
+            // the flip finishes.
             if (!_isRotate && RotationMaterial != null)
             {
                 if (_frontGameObject != null)
