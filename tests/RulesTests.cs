@@ -143,7 +143,7 @@ namespace Tests
             Assert.Equal(3.5f, entries.Middledefender.MovementForce, 4);
             foreach (var entry in new[] { entries.Goalkeeper, entries.Defender, entries.Middledefender, entries.Forward })
             {
-                Assert.Equal(4.8f, entry.RotationVeloctiy, 4);
+                Assert.Equal(4.8f, entry.RotationVelocity, 4);
             }
             Assert.Equal(3.5f, RodSpeedSettingsEntries.GetForCurrentMovementForceAndOpponentSkills(PlayersTeam.Team2, RodType.Forward).MovementForce, 4);
         }

@@ -5,7 +5,7 @@ using UnityEngine;
 namespace Assets.Scripts.Entities
 {
     /// <summary>
-    /// RodEnitites container for Goalkeeper, Defender, Middledefender and Forward rods.
+    /// RodEntities container for Goalkeeper, Defender, Middledefender and Forward rods.
     /// </summary>
     public class RodEntities
     {
@@ -57,7 +57,7 @@ namespace Assets.Scripts.Entities
         // Goalkeeper
         //=====================
         /// <summary>
-        /// Goalkper rod.
+        /// Goalkeeper rod.
         /// </summary>
         public RodEntity Goalkeeper { get; private set; }
 
@@ -98,7 +98,7 @@ namespace Assets.Scripts.Entities
         #region Public Methods
 
         //========================
-        // GetPlayerByRigididBody
+        // GetPlayerByRigidBody
         //========================
         /// <summary>
         /// Gets player with the given rigid body.

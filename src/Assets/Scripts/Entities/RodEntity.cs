@@ -52,9 +52,9 @@ namespace Assets.Scripts.Entities
             
             // The rod is assigned before SpaceBetweenPlayers below, because PositionXCentered
             // reads Rod.Team.
-            foreach (var _player in this.Players)
+            foreach (var player in this.Players)
             {
-                _player.InitializeRod(this);
+                player.InitializeRod(this);
             }
 
             // The limit is captured before anything can change it, so it can be restored later.
@@ -378,7 +378,7 @@ namespace Assets.Scripts.Entities
             this.RodSpeedSettings = rodSpeedSettingsEntry;
             this.MovementForce = rodSpeedSettingsEntry.MovementForce;
             // Only stored; no joint drive is changed here.
-            this.RotationVelocity = rodSpeedSettingsEntry.RotationVeloctiy;
+            this.RotationVelocity = rodSpeedSettingsEntry.RotationVelocity;
         }
         
         //==========================

@@ -58,7 +58,7 @@ namespace Assets.Scripts.Entries
         // Goalkeeper
         //=====================
         /// <summary>
-        /// Goalkper rod.
+        /// Goalkeeper rod.
         /// </summary>
         public RodSpeedSettingsEntry Goalkeeper { get; private set; }
 

@@ -13,15 +13,15 @@ namespace Assets.Scripts.Entries
         /// <summary>
         /// Initializes new instance of RodSpeedSettingsEntry class.
         /// </summary>
-        /// <param name="movememntForce">Movement force.</param>
-        /// <param name="rotationVeloctiy">Rotation velocity.</param>
-        public RodSpeedSettingsEntry(float movememntForce, float rotationVeloctiy)
+        /// <param name="movementForce">Movement force.</param>
+        /// <param name="rotationVelocity">Rotation velocity.</param>
+        public RodSpeedSettingsEntry(float movementForce, float rotationVelocity)
         {
-            this.MovementForce = movememntForce;
-            this.RotationVeloctiy = rotationVeloctiy;
+            this.MovementForce = movementForce;
+            this.RotationVelocity = rotationVelocity;
             // RotationVelocityDeviationPlus is set only when GSettings.Inst is first created.
             // Before that it is 0 and the maximum equals the velocity. Afterwards 4 gives 4.5.
-            this.RotationVeloctiyMax = this.RotationVeloctiy + GSettings.RotationVelocityDeviationPlus;
+            this.RotationVelocityMax = this.RotationVelocity + GSettings.RotationVelocityDeviationPlus;
         }
 
         #endregion
@@ -37,20 +37,20 @@ namespace Assets.Scripts.Entries
         public float MovementForce { get; private set; }
 
         //=====================
-        // RotationVeloctiy
+        // RotationVelocity
         //=====================
         /// <summary>
         /// Rotation velocity.
         /// </summary>
-        public float RotationVeloctiy { get; private set; }
+        public float RotationVelocity { get; private set; }
 
         //=====================
-        // RotationVeloctiyMax
+        // RotationVelocityMax
         //=====================
         /// <summary>
         /// Rotation velocity maximum with deviation.
         /// </summary>
-        public float RotationVeloctiyMax { get; private set; }
+        public float RotationVelocityMax { get; private set; }
 
         #endregion
     }

@@ -440,8 +440,8 @@ namespace Assets.Scripts.Helpers
 
             // This material is not stored. It is loaded only so its render queue can be lowered
             // below the dialogs.
-            Material gateMateria = (Material)Resources.Load(@"Materials/Table_Gate_Material", typeof(Material));
-            gateMateria.renderQueue = 2997;
+            Material gateMaterial = (Material)Resources.Load(@"Materials/Table_Gate_Material", typeof(Material));
+            gateMaterial.renderQueue = 2997;
 
             Material_Stars1 = (Material)Resources.Load(@"Materials/Stars1_Material", typeof(Material));
             Material_Stars2 = (Material)Resources.Load(@"Materials/Stars2_Material", typeof(Material));

@@ -398,8 +398,8 @@ namespace Assets.Scripts.Managers
 
                 // Each segment end is projected from the ball onto the gate plane, giving the
                 // blocked X interval at the gate.
-                double? destPt1X = getOptimalKickTargetPoint_GateCalcTargetZ(sourcePt1, ballPositionWithNoY, rod.Team);
-                double? destPt2X = getOptimalKickTargetPoint_GateCalcTargetZ(sourcePt2, ballPositionWithNoY, rod.Team);
+                double? destPt1X = getOptimalKickTargetPoint_GateCalcTargetX(sourcePt1, ballPositionWithNoY, rod.Team);
+                double? destPt2X = getOptimalKickTargetPoint_GateCalcTargetX(sourcePt2, ballPositionWithNoY, rod.Team);
                 if (!destPt1X.HasValue || !destPt2X.HasValue)
                     continue;
 
@@ -450,17 +450,17 @@ namespace Assets.Scripts.Managers
                 double minX = targetXPtsInGate[0][0];
                 double maxX = targetXPtsInGate.Max(v => v[1]);
 
-                double firstGapToBorder = Math.Abs(-gateMaxPtX - minX);
-                double firstGap = Math.Abs(gateMaxPtX - maxX);
+                double leftGapToBorder = Math.Abs(-gateMaxPtX - minX);
+                double rightGapToBorder = Math.Abs(gateMaxPtX - maxX);
 
-                if ((minX > -gateMaxPtX) && (firstGapToBorder > maxGap))
+                if ((minX > -gateMaxPtX) && (leftGapToBorder > maxGap))
                 {
-                    maxGap = firstGapToBorder;
+                    maxGap = leftGapToBorder;
                     centralPt = -gateMaxPtX;
                 }
-                if ((maxX < gateMaxPtX) && (firstGap > maxGap))
+                if ((maxX < gateMaxPtX) && (rightGapToBorder > maxGap))
                 {
-                    maxGap = firstGap;
+                    maxGap = rightGapToBorder;
                     centralPt = gateMaxPtX;
                 }
             }
@@ -487,7 +487,7 @@ namespace Assets.Scripts.Managers
 
             return (float)centralPt;
         }
-        private double? getOptimalKickTargetPoint_GateCalcTargetZ(Vector3 sourcePt, Vector3 ballPos, Enumerations.PlayersTeam rodTeam)
+        private double? getOptimalKickTargetPoint_GateCalcTargetX(Vector3 sourcePt, Vector3 ballPos, Enumerations.PlayersTeam rodTeam)
         {
             Vector3 direction = (sourcePt - ballPos).normalized;
             if (direction == Vector3.zero)
@@ -500,8 +500,8 @@ namespace Assets.Scripts.Managers
             if (!gatePlane.Raycast(ray, out distance))
                 return null;
 
-            float rodZ = (rodTeam == Enumerations.PlayersTeam.Team1) ? GSettings.Inst.TableInternalZ_Half : -GSettings.Inst.TableInternalZ_Half;
-            float a = Math.Abs(ballPos.z - rodZ);
+            float gateZ = (rodTeam == Enumerations.PlayersTeam.Team1) ? GSettings.Inst.TableInternalZ_Half : -GSettings.Inst.TableInternalZ_Half;
+            float a = Math.Abs(ballPos.z - gateZ);
             float sin = a / distance;
             // Turns the ray length and its Z span into the X offset along the plane; the result is
             // used as a signed X position.

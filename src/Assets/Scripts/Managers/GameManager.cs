@@ -46,7 +46,7 @@ namespace Assets.Scripts.Managers
         /// <summary>
         /// Half-width of the hysteresis band around the tilt threshold.
         /// </summary>
-        private float _tiltGest = 0.04f;
+        private float _tiltHysteresis = 0.04f;
 
         private GameManager()
         {
@@ -95,13 +95,13 @@ namespace Assets.Scripts.Managers
                 // With a banner, the arrows sit under the banner's stub rect instead of at a fixed
                 // offset.
                 float arrowPositionY = AdvertisementManager.Inst.State == AdvertisementManagerState.AdFree ? 180 * scale :
-                    AdvertisementManager.Inst.GetAdvertismentStubRect().height + 160 * scale;
+                    AdvertisementManager.Inst.GetAdvertisementStubRect().height + 160 * scale;
 
                 _arrowLeftRect = new Rect(arrowPadding, arrowPositionY, arrowSize.x, arrowSize.y);
                 _arrowRightRect = new Rect(UnityEngine.Screen.width - arrowPadding - arrowSize.x, arrowPositionY, arrowSize.x, arrowSize.y);
 
                 float ballsPositionY = AdvertisementManager.Inst.State == AdvertisementManagerState.AdFree ? 5 :
-                    AdvertisementManager.Inst.GetAdvertismentStubRect().height + 5;
+                    AdvertisementManager.Inst.GetAdvertisementStubRect().height + 5;
                 float ballSize = 40 * scale;
 
                 for (int i = 0; i < BALLS_LIMIT; i++)
@@ -127,8 +127,8 @@ namespace Assets.Scripts.Managers
                     // Higher sensitivity gives a lower threshold: 0 gives 0.36, 1 gives 0.1, and
                     // 0.5 gives 0.23, so the band is 0.19 to 0.27.
                     float tiltThreshold = Mathf.Lerp(_tiltMax, _tiltMin, _lastTiltSensitivity);
-                    _tiltThresholdMin = tiltThreshold - _tiltGest;
-                    _tiltThresholdMax = tiltThreshold + _tiltGest;
+                    _tiltThresholdMin = tiltThreshold - _tiltHysteresis;
+                    _tiltThresholdMax = tiltThreshold + _tiltHysteresis;
                 }
 
                 float acceleration = UnityEngine.Input.acceleration.x;

@@ -80,7 +80,7 @@ namespace Assets.Scripts.Managers
         {
             initializeMenuItems();
 
-            StoredSettings.Inst.IncremetLaunchesAmount();
+            StoredSettings.Inst.IncrementLaunchesAmount();
             // Launch 3, 6, 9 and so on show the rate prompt instead of the main menu, as long as
             // the game is not rated. The count is incremented first, so this launch is already
             // included.
@@ -95,7 +95,7 @@ namespace Assets.Scripts.Managers
             }
             // Every panel is hidden right after the target is chosen. The first FixedUpdate
             // handler then activates only the one that is needed.
-            setActiveFalseForAllMenues();
+            setActiveFalseForAllMenus();
         }
 
         public void Update()
@@ -283,7 +283,7 @@ namespace Assets.Scripts.Managers
             GameObjectsCache.Inst.ArcadeModeMenuFinish_Text.SendMessage("UpdateMenuItemContent");
         }
 
-        public void UpdateArcadeModeMenuItemsMaterias()
+        public void UpdateArcadeModeMenuItemsMaterials()
         {
             for (int i = 0; i < ArcadeModeMenuItems.Length; i++)
             {
@@ -415,23 +415,23 @@ namespace Assets.Scripts.Managers
             GameMenuGoalItems = new MenuItemEntity[] { new MenuItemEntity(GameObjectsCache.Inst.GameMenuGoal) };
             PauseMenuItems = new MenuItemEntity[] { new MenuItemEntity(GameObjectsCache.Inst.PauseMenu) };
 
-            List<MenuItemEntity> arcadeModeMenuMenuEntityList = new List<MenuItemEntity>();
+            List<MenuItemEntity> arcadeModeMenuEntityList = new List<MenuItemEntity>();
             // Level buttons come first with LevelIndex equal to their array index.
-            // UpdateArcadeModeMenuItemsMaterias depends on this when it compares against i.
+            // UpdateArcadeModeMenuItemsMaterials depends on this when it compares against i.
             for (int i = 0; i < GameObjectsCache.Inst.ArcadeModeMenu_Levels.Length; i++)
             {
                 MenuItemEntity entity = new MenuItemEntity(GameObjectsCache.Inst.ArcadeModeMenu_Levels[i]);
                 entity.LevelIndex = i;
-                arcadeModeMenuMenuEntityList.Add(entity);
+                arcadeModeMenuEntityList.Add(entity);
             }
             // Back and Play keep the default LevelIndex and are treated as non-level items.
-            arcadeModeMenuMenuEntityList.Add(new MenuItemEntity(GameObjectsCache.Inst.ArcadeModeMenu_Back));
-            arcadeModeMenuMenuEntityList.Add(new MenuItemEntity(GameObjectsCache.Inst.ArcadeModeMenu_Play));
+            arcadeModeMenuEntityList.Add(new MenuItemEntity(GameObjectsCache.Inst.ArcadeModeMenu_Back));
+            arcadeModeMenuEntityList.Add(new MenuItemEntity(GameObjectsCache.Inst.ArcadeModeMenu_Play));
 
-            ArcadeModeMenuItems = arcadeModeMenuMenuEntityList.ToArray();
+            ArcadeModeMenuItems = arcadeModeMenuEntityList.ToArray();
             // Materials are applied once here so the buttons are correct even before the arcade
             // menu is first opened.
-            UpdateArcadeModeMenuItemsMaterias();
+            UpdateArcadeModeMenuItemsMaterials();
 
             ArcadeModeMenuStartItems = new MenuItemEntity[] { new MenuItemEntity(GameObjectsCache.Inst.ArcadeModeMenuStart) };
             ArcadeModeMenuFinishItems = new MenuItemEntity[] { new MenuItemEntity(GameObjectsCache.Inst.ArcadeModeMenuFinish) };
@@ -444,7 +444,7 @@ namespace Assets.Scripts.Managers
         /// Every transition calls this before showing the next panel, so no more than the intended
         /// panels are visible. A new panel must be added here as well.
         /// </summary>
-        private void setActiveFalseForAllMenues()
+        private void setActiveFalseForAllMenus()
         {
             GameObjectsCache.Inst.MainMenu.SetActive(false);
             GameObjectsCache.Inst.Tutorial1Menu.SetActive(false);
@@ -470,7 +470,7 @@ namespace Assets.Scripts.Managers
             // Переход МЕНЮ => ГЛАВНОЕ МЕНЮ
             if (State == MenuManagerState.None || State == MenuManagerState.RateMenu)
             {
-                setActiveFalseForAllMenues();
+                setActiveFalseForAllMenus();
                 setupMovementFromRight(MainMenuItems);
                 GameObjectsCache.Inst.MainMenu.SetActive(true);
                 State = MenuManagerState.Transition_None_MainMenu;
@@ -493,7 +493,7 @@ namespace Assets.Scripts.Managers
             {
                 if (processMovement(Tutorial2MenuItems, DEFAULT_HORIZONTAL_STEP, DEFAULT_STEPS_SHIFT) == true)
                 {
-                    setActiveFalseForAllMenues();
+                    setActiveFalseForAllMenus();
                     setupMovementFromRight(MainMenuItems);
                     SetActive_MainMenu();
                     State = MenuManagerState.Transition_Tutorial2Menu_MainMenu_Step2;
@@ -517,7 +517,7 @@ namespace Assets.Scripts.Managers
             {
                 if (processMovement(SettingsMenuItems, DEFAULT_HORIZONTAL_STEP, DEFAULT_STEPS_SHIFT) == true)
                 {
-                    setActiveFalseForAllMenues();
+                    setActiveFalseForAllMenus();
                     setupMovementFromLeft(MainMenuItems);
                     SetActive_MainMenu();
                     State = MenuManagerState.Transition_SettingsMenu_MainMenu_Step2;
@@ -541,7 +541,7 @@ namespace Assets.Scripts.Managers
             {
                 if (processMovement(PauseMenuItems, DEFAULT_HORIZONTAL_STEP, DEFAULT_STEPS_SHIFT) == true)
                 {
-                    setActiveFalseForAllMenues();
+                    setActiveFalseForAllMenus();
                     // Leaving play, the rods are animated between the panel slides. The main menu
                     // appears only after processRodMovement finishes.
                     setupRodMovementFromInside();
@@ -552,7 +552,7 @@ namespace Assets.Scripts.Managers
             {
                 if (processRodMovement() == true)
                 {
-                    setActiveFalseForAllMenues();
+                    setActiveFalseForAllMenus();
                     setupMovementFromLeft(MainMenuItems);
                     SetActive_MainMenu();
                     State = MenuManagerState.Transition_PauseMenu_MainMenu_Step3;
@@ -576,7 +576,7 @@ namespace Assets.Scripts.Managers
             {
                 if (processMovement(ArcadeModeMenuItems, ARCADE_MODE_HORIZONTAL_STEP, ARCADE_MODE_STEPS_SHIFT) == true)
                 {
-                    setActiveFalseForAllMenues();
+                    setActiveFalseForAllMenus();
                     setupMovementFromLeft(MainMenuItems);
                     SetActive_MainMenu();
                     State = MenuManagerState.Transition_ArcadeModeMenu_MainMenu_Step2;
@@ -600,7 +600,7 @@ namespace Assets.Scripts.Managers
             {
                 if (processMovement(ClassicModeMenuStartItems, DEFAULT_HORIZONTAL_STEP, DEFAULT_STEPS_SHIFT) == true)
                 {
-                    setActiveFalseForAllMenues();
+                    setActiveFalseForAllMenus();
                     setupRodMovementFromInside();
                     State = MenuManagerState.Transition_ClassicModeMenuStart_MainMenu_Step2;
                 }
@@ -609,7 +609,7 @@ namespace Assets.Scripts.Managers
             {
                 if (processRodMovement() == true)
                 {
-                    setActiveFalseForAllMenues();
+                    setActiveFalseForAllMenus();
                     setupMovementFromLeft(MainMenuItems);
                     SetActive_MainMenu();
                     State = MenuManagerState.Transition_ClassicModeMenuStart_MainMenu_Step3;
@@ -633,7 +633,7 @@ namespace Assets.Scripts.Managers
             {
                 if (processMovement(ClassicModeMenuFinishItems, DEFAULT_HORIZONTAL_STEP, DEFAULT_STEPS_SHIFT) == true)
                 {
-                    setActiveFalseForAllMenues();
+                    setActiveFalseForAllMenus();
                     setupRodMovementFromInside();
                     State = MenuManagerState.Transition_ClassicModeMenuFinish_MainMenu_Step2;
                 }
@@ -642,7 +642,7 @@ namespace Assets.Scripts.Managers
             {
                 if (processRodMovement() == true)
                 {
-                    setActiveFalseForAllMenues();
+                    setActiveFalseForAllMenus();
                     setupMovementFromLeft(MainMenuItems);
                     SetActive_MainMenu();
                     State = MenuManagerState.Transition_ClassicModeMenuFinish_MainMenu_Step3;
@@ -669,7 +669,7 @@ namespace Assets.Scripts.Managers
             {
                 if (processMovement(MainMenuItems, DEFAULT_HORIZONTAL_STEP, DEFAULT_STEPS_SHIFT) == true)
                 {
-                    setActiveFalseForAllMenues();
+                    setActiveFalseForAllMenus();
                     setupMovementFromRight(Tutorial1MenuItems);
                     GameObjectsCache.Inst.Tutorial1Menu.SetActive(true);
                     State = MenuManagerState.Transition_MainMenu_Tutorial1Menu_Step2;
@@ -696,7 +696,7 @@ namespace Assets.Scripts.Managers
             {
                 if (processMovement(Tutorial1MenuItems, DEFAULT_HORIZONTAL_STEP, DEFAULT_STEPS_SHIFT) == true)
                 {
-                    setActiveFalseForAllMenues();
+                    setActiveFalseForAllMenus();
                     setupMovementFromRight(Tutorial2MenuItems);
                     GameObjectsCache.Inst.Tutorial2Menu.SetActive(true);
                     State = MenuManagerState.Transition_Tutorial1Menu_Tutorial2Menu_Step2;
@@ -723,7 +723,7 @@ namespace Assets.Scripts.Managers
             {
                 if (processMovement(MainMenuItems, DEFAULT_HORIZONTAL_STEP, DEFAULT_STEPS_SHIFT) == true)
                 {
-                    setActiveFalseForAllMenues();
+                    setActiveFalseForAllMenus();
                     setupMovementFromRight(SettingsMenuItems);
 
                     GameObjectsCache.Inst.SettingsMenu.SetActive(true);
@@ -754,7 +754,7 @@ namespace Assets.Scripts.Managers
             {
                 if (processMovement(PauseMenuItems, DEFAULT_HORIZONTAL_STEP, DEFAULT_STEPS_SHIFT) == true)
                 {
-                    setActiveFalseForAllMenues();
+                    setActiveFalseForAllMenus();
                     setupMovementFromRight(GameMenuItems);
                     GameObjectsCache.Inst.GameMenu.SetActive(true);
                     State = MenuManagerState.Transition_PauseMenu_GameMenu_Step2;
@@ -773,7 +773,7 @@ namespace Assets.Scripts.Managers
             {
                 // Coming back from the goal overlay is instant: the overlay is hidden and the game
                 // panel stays as it is.
-                setActiveFalseForAllMenues();
+                setActiveFalseForAllMenus();
                 GameObjectsCache.Inst.GameMenu.SetActive(true);
                 State = TargetState;
             }
@@ -788,7 +788,7 @@ namespace Assets.Scripts.Managers
             {
                 if (processMovement(ArcadeModeMenuStartItems, DEFAULT_HORIZONTAL_STEP, DEFAULT_STEPS_SHIFT) == true)
                 {
-                    setActiveFalseForAllMenues();
+                    setActiveFalseForAllMenus();
                     setupMovementFromRight(GameMenuItems);
                     GameObjectsCache.Inst.GameMenu.SetActive(true);
                     State = MenuManagerState.Transition_ArcadeModeMenuStart_GameMenu_Step2;
@@ -812,7 +812,7 @@ namespace Assets.Scripts.Managers
             {
                 if (processMovement(ClassicModeMenuStartItems, DEFAULT_HORIZONTAL_STEP, DEFAULT_STEPS_SHIFT) == true)
                 {
-                    setActiveFalseForAllMenues();
+                    setActiveFalseForAllMenus();
                     setupMovementFromRight(GameMenuItems);
                     GameObjectsCache.Inst.GameMenu.SetActive(true);
                     State = MenuManagerState.Transition_ClassicModeMenuStart_GameMenu_Step2;
@@ -836,7 +836,7 @@ namespace Assets.Scripts.Managers
             // only applies when play is the current state.
             if (State == MenuManagerState.GameMenu)
             {
-                setActiveFalseForAllMenues();
+                setActiveFalseForAllMenus();
                 GameObjectsCache.Inst.GameMenu.SetActive(true);
                 GameObjectsCache.Inst.GameMenuGoal.SetActive(true);
                 State = TargetState;
@@ -855,7 +855,7 @@ namespace Assets.Scripts.Managers
             {
                 if (processMovement(GameMenuItems, DEFAULT_HORIZONTAL_STEP, DEFAULT_STEPS_SHIFT) == true)
                 {
-                    setActiveFalseForAllMenues();
+                    setActiveFalseForAllMenus();
                     setupMovementFromLeft(PauseMenuItems);
                     SetActive_PauseMenu();
                     State = MenuManagerState.Transition_GameMenu_PauseMenu_Step2;
@@ -876,7 +876,7 @@ namespace Assets.Scripts.Managers
         private void handleRateMenu()
         {
             // Переход МЕНЮ => РЕЙТИНГ
-            setActiveFalseForAllMenues();
+            setActiveFalseForAllMenus();
             GameObjectsCache.Inst.RateMenu.SetActive(true);
             State = TargetState;
         }
@@ -896,12 +896,12 @@ namespace Assets.Scripts.Managers
             {
                 if (processMovement(MainMenuItems, DEFAULT_HORIZONTAL_STEP, DEFAULT_STEPS_SHIFT) == true)
                 {
-                    setActiveFalseForAllMenues();
+                    setActiveFalseForAllMenus();
                     setupMovementFromRight(ArcadeModeMenuItems);
 
                     // Materials are refreshed before the panel is shown, so progress earned since
                     // the last visit appears on entry.
-                    UpdateArcadeModeMenuItemsMaterias();
+                    UpdateArcadeModeMenuItemsMaterials();
                     GameObjectsCache.Inst.ArcadeModeMenu.SetActive(true);
                     State = MenuManagerState.Transition_MainMenu_ArcadeModeMenu_Step2;
                 }
@@ -924,7 +924,7 @@ namespace Assets.Scripts.Managers
             {
                 if (processMovement(PauseMenuItems, DEFAULT_HORIZONTAL_STEP, DEFAULT_STEPS_SHIFT) == true)
                 {
-                    setActiveFalseForAllMenues();
+                    setActiveFalseForAllMenus();
                     setupRodMovementFromInside();
                     State = MenuManagerState.Transition_PauseMenu_ArcadeModeMenu_Step2;
                 }
@@ -933,9 +933,9 @@ namespace Assets.Scripts.Managers
             {
                 if (processRodMovement() == true)
                 {
-                    setActiveFalseForAllMenues();
+                    setActiveFalseForAllMenus();
                     setupMovementFromLeft(ArcadeModeMenuItems);
-                    UpdateArcadeModeMenuItemsMaterias();
+                    UpdateArcadeModeMenuItemsMaterials();
                     GameObjectsCache.Inst.ArcadeModeMenu.SetActive(true);
                     State = MenuManagerState.Transition_PauseMenu_ArcadeModeMenu_Step3;
                 }
@@ -961,7 +961,7 @@ namespace Assets.Scripts.Managers
             {
                 if (processMovement(ArcadeModeMenuStartItems, DEFAULT_HORIZONTAL_STEP, DEFAULT_STEPS_SHIFT) == true)
                 {
-                    setActiveFalseForAllMenues();
+                    setActiveFalseForAllMenus();
                     setupRodMovementFromInside();
                     State = MenuManagerState.Transition_ArcadeModeMenuStart_ArcadeModeMenu_Step2;
                 }
@@ -970,9 +970,9 @@ namespace Assets.Scripts.Managers
             {
                 if (processRodMovement() == true)
                 {
-                    setActiveFalseForAllMenues();
+                    setActiveFalseForAllMenus();
                     setupMovementFromLeft(ArcadeModeMenuItems);
-                    UpdateArcadeModeMenuItemsMaterias();
+                    UpdateArcadeModeMenuItemsMaterials();
                     GameObjectsCache.Inst.ArcadeModeMenu.SetActive(true);
                     State = MenuManagerState.Transition_ArcadeModeMenuStart_ArcadeModeMenu_Step3;
                 }
@@ -995,7 +995,7 @@ namespace Assets.Scripts.Managers
             {
                 if (processMovement(ArcadeModeMenuFinishItems, DEFAULT_HORIZONTAL_STEP, DEFAULT_STEPS_SHIFT) == true)
                 {
-                    setActiveFalseForAllMenues();
+                    setActiveFalseForAllMenus();
                     setupRodMovementFromInside();
                     State = MenuManagerState.Transition_ArcadeModeMenuFinish_ArcadeModeMenu_Step2;
                 }
@@ -1004,9 +1004,9 @@ namespace Assets.Scripts.Managers
             {
                 if (processRodMovement() == true)
                 {
-                    setActiveFalseForAllMenues();
+                    setActiveFalseForAllMenus();
                     setupMovementFromLeft(ArcadeModeMenuItems);
-                    UpdateArcadeModeMenuItemsMaterias();
+                    UpdateArcadeModeMenuItemsMaterials();
                     GameObjectsCache.Inst.ArcadeModeMenu.SetActive(true);
                     State = MenuManagerState.Transition_ArcadeModeMenuFinish_ArcadeModeMenu_Step3;
                 }
@@ -1037,7 +1037,7 @@ namespace Assets.Scripts.Managers
             {
                 if (processMovement(ArcadeModeMenuItems, ARCADE_MODE_HORIZONTAL_STEP, ARCADE_MODE_STEPS_SHIFT) == true)
                 {
-                    setActiveFalseForAllMenues();
+                    setActiveFalseForAllMenus();
                     setupRodMovementFromOutside();
                     State = MenuManagerState.Transition_ArcadeModeMenu_ArcadeModeMenuStart_Step2;
                 }
@@ -1046,7 +1046,7 @@ namespace Assets.Scripts.Managers
             {
                 if (processRodMovement() == true)
                 {
-                    setActiveFalseForAllMenues();
+                    setActiveFalseForAllMenus();
                     setupMovementFromRight(ArcadeModeMenuStartItems);
                     SetActive_ArcadeModeMenuStart();
                     State = MenuManagerState.Transition_ArcadeModeMenu_ArcadeModeMenuStart_Step3;
@@ -1070,7 +1070,7 @@ namespace Assets.Scripts.Managers
             {
                 if (processMovement(ArcadeModeMenuFinishItems, DEFAULT_HORIZONTAL_STEP, DEFAULT_STEPS_SHIFT) == true)
                 {
-                    setActiveFalseForAllMenues();
+                    setActiveFalseForAllMenus();
                     setupMovementFromRight(ArcadeModeMenuStartItems);
                     SetActive_ArcadeModeMenuStart();
                     State = MenuManagerState.Transition_ArcadeModeMenuFinish_ArcadeModeMenuStart_Step2;
@@ -1092,7 +1092,7 @@ namespace Assets.Scripts.Managers
         {
             if (State == MenuManagerState.GameMenu)
             {
-                setActiveFalseForAllMenues();
+                setActiveFalseForAllMenus();
                 // The finish panel appears instantly over the match with no slide.
                 SetActive_ArcadeModeMenuFinish();
 
@@ -1123,7 +1123,7 @@ namespace Assets.Scripts.Managers
             {
                 if (processMovement(MainMenuItems, DEFAULT_HORIZONTAL_STEP, DEFAULT_STEPS_SHIFT) == true)
                 {
-                    setActiveFalseForAllMenues();
+                    setActiveFalseForAllMenus();
                     setupRodMovementFromOutside();
                     State = MenuManagerState.Transition_MainMenu_ClassicModeMenuStart_Step2;
                 }
@@ -1132,7 +1132,7 @@ namespace Assets.Scripts.Managers
             {
                 if (processRodMovement() == true)
                 {
-                    setActiveFalseForAllMenues();
+                    setActiveFalseForAllMenus();
                     setupMovementFromRight(ClassicModeMenuStartItems);
                     SetActive_ClassicModeMenuStart();
                     State = MenuManagerState.Transition_MainMenu_ClassicModeMenuStart_Step3;
@@ -1156,7 +1156,7 @@ namespace Assets.Scripts.Managers
             {
                 if (processMovement(ClassicModeMenuFinishItems, DEFAULT_HORIZONTAL_STEP, DEFAULT_STEPS_SHIFT) == true)
                 {
-                    setActiveFalseForAllMenues();
+                    setActiveFalseForAllMenus();
                     setupMovementFromRight(ClassicModeMenuStartItems);
                     SetActive_ClassicModeMenuStart();
                     State = MenuManagerState.Transition_ClassicModeMenuFinish_ClassicModeMenuStart_Step2;
@@ -1178,7 +1178,7 @@ namespace Assets.Scripts.Managers
         {
             if (State == MenuManagerState.GameMenu)
             {
-                setActiveFalseForAllMenues();
+                setActiveFalseForAllMenus();
                 // Like the arcade finish handler, this shows instantly from play and stores the
                 // current positions as the rest positions for the next slide.
                 SetActive_ClassicModeMenuFinish();

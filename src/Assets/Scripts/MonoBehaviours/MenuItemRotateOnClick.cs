@@ -191,7 +191,7 @@ namespace Assets.Scripts.MonoBehaviours
         /// </summary>
         public void OnMouseDown()
         {
-            var isSoundTurning = true;
+            var playClickSound = true;
 
             if (name == "MainMenu_Play")
             {
@@ -303,7 +303,7 @@ namespace Assets.Scripts.MonoBehaviours
                 {
                     StoredSettings.Inst.ArcadeMode_SetLevelToPlay(item.LevelIndex);
 
-                    MenuManager.Inst.UpdateArcadeModeMenuItemsMaterias();
+                    MenuManager.Inst.UpdateArcadeModeMenuItemsMaterials();
                 }
                 else
                 {
@@ -369,14 +369,14 @@ namespace Assets.Scripts.MonoBehaviours
 
                 SoundManager.Inst.Play(SoundType.Kick, 1, true);
 
-                isSoundTurning = false;
+                playClickSound = false;
             }
             else
             {
                 _isRotate = true;
             }
 
-            if (isSoundTurning)
+            if (playClickSound)
             {
                 SoundManager.Inst.Play(SoundType.Kick, 1, false);
             }

@@ -158,14 +158,14 @@ namespace Assets.Scripts.Players
             float dir = (rod.Team == PlayersTeam.Team1) ? 1f : -1f;
             // Positive means the ball is in front of the rod in its team's attack direction, for
             // either team.
-            float diifZ = dir * (ball.Position.z - rod.Position.z);
+            float diffZ = dir * (ball.Position.z - rod.Position.z);
 
             bool isKickMode = false;
             // A ball in front but farther than the kick distance leaves the rod upright so the
             // figures do not block play.
-            if (diifZ >= 0)
+            if (diffZ >= 0)
             {
-                if (Mathf.Abs(diifZ) <= GSettings.Inst.KickDistance)
+                if (Mathf.Abs(diffZ) <= GSettings.Inst.KickDistance)
                 {
                     // Кик на контроле
                     isKickMode = true;
@@ -178,12 +178,12 @@ namespace Assets.Scripts.Players
             }
             else
             {
-                if (Mathf.Abs(diifZ) <= GSettings.Inst.KickDistance)
+                if (Mathf.Abs(diffZ) <= GSettings.Inst.KickDistance)
                 {
                     // Кик на контроле
                     isKickMode = true;
                 }
-                else if (Mathf.Abs(diifZ) <= GSettings.Inst.KickDistanceExtended)
+                else if (Mathf.Abs(diffZ) <= GSettings.Inst.KickDistanceExtended)
                 {
                     // Only the computer lets defenders kick balls behind them within the extended
                     // distance; a person's defenders stay upright.

@@ -94,7 +94,7 @@ namespace Assets.Scripts.Settings
             setIntAndSave("IsRated", IsRated ? 1 : 0);
         }
 
-        public void IncremetLaunchesAmount()
+        public void IncrementLaunchesAmount()
         {
             LaunchesAmount++;
             setIntAndSave("LaunchesAmount", LaunchesAmount);
@@ -390,10 +390,10 @@ namespace Assets.Scripts.Settings
                 }
                 if (PlayerPrefs.HasKey("GamePlayStyle"))
                 {
-                    int editionInt = PlayerPrefs.GetInt("GamePlayStyle");
+                    int storedValue = PlayerPrefs.GetInt("GamePlayStyle");
                     // Out-of-range stored values fall back to the defaults rather than casting to
                     // undefined enum values.
-                    res.GamePlayStyle = editionInt >= 0 && editionInt <= 2 ? (GamePlayStyle)editionInt : GamePlayStyle.Arcade;
+                    res.GamePlayStyle = storedValue >= 0 && storedValue <= 2 ? (GamePlayStyle)storedValue : GamePlayStyle.Arcade;
                 }
                 if (PlayerPrefs.HasKey("IsDynamicCamera"))
                 {
@@ -418,8 +418,8 @@ namespace Assets.Scripts.Settings
                 }
                 if (PlayerPrefs.HasKey("ArcadeMode_OpponentSpeed"))
                 {
-                    int editionInt = PlayerPrefs.GetInt("ArcadeMode_OpponentSpeed");
-                    res.ArcadeMode_OpponentSpeed = (editionInt >= 0 && editionInt <= 2) ? (OpponentSpeed)editionInt : OpponentSpeed.Slow;
+                    int storedValue = PlayerPrefs.GetInt("ArcadeMode_OpponentSpeed");
+                    res.ArcadeMode_OpponentSpeed = (storedValue >= 0 && storedValue <= 2) ? (OpponentSpeed)storedValue : OpponentSpeed.Slow;
                 }
                 if (PlayerPrefs.HasKey("ArcadeMode_LevelsProgress"))
                 {
@@ -440,8 +440,8 @@ namespace Assets.Scripts.Settings
                 }
                 if (PlayerPrefs.HasKey("ClassicPlayStyleMode"))
                 {
-                    int editionInt = PlayerPrefs.GetInt("ClassicPlayStyleMode");
-                    res.ClassicPlayStyleMode = (editionInt >= 0 && editionInt <= 4) ? (ClassicPlayStyleMode)editionInt : ClassicPlayStyleMode.Beginner;
+                    int storedValue = PlayerPrefs.GetInt("ClassicPlayStyleMode");
+                    res.ClassicPlayStyleMode = (storedValue >= 0 && storedValue <= 4) ? (ClassicPlayStyleMode)storedValue : ClassicPlayStyleMode.Beginner;
                 }
                 if (PlayerPrefs.HasKey("ClassicMode_BeginnerT1"))
                 {

@@ -18,7 +18,7 @@ namespace Assets.Scripts.Managers.AdvertisementManagers
         private GoogleMobileAdBanner _googleMobileAdBanner;
         private static AdvertisementManager _inst;
         private Vector2 _lastResolution;
-        private Rect _advertismentStubRect;
+        private Rect _advertisementStubRect;
         /// <summary>
         /// Starts at DateTime.MinValue, so the first refresh check after initialization passes at
         /// once.
@@ -29,7 +29,7 @@ namespace Assets.Scripts.Managers.AdvertisementManagers
         /// Reference stub size in pixels at a 480-pixel-wide screen; the stub rect scales both
         /// sides by the same factor.
         /// </summary>
-        private Vector2 _advertismentSize = new Vector2(480, 80);
+        private Vector2 _advertisementSize = new Vector2(480, 80);
 
         public static AdvertisementManager Inst
         {
@@ -176,7 +176,7 @@ namespace Assets.Scripts.Managers.AdvertisementManagers
                 if ((_lastResolution.x != Screen.width) || (_lastResolution.y != Screen.height))
                 {
                     _lastResolution = new Vector2(Screen.width, Screen.height);
-                    _advertismentStubRect = GetAdvertismentStubRect();
+                    _advertisementStubRect = GetAdvertisementStubRect();
                 }
             }
 
@@ -185,7 +185,7 @@ namespace Assets.Scripts.Managers.AdvertisementManagers
                 // Input.mousePosition has its origin at the bottom left, GUI rects at the top
                 // left, so Y is flipped.
                 Vector2 p = new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y);
-                if (_advertismentStubRect.Contains(p))
+                if (_advertisementStubRect.Contains(p))
                 {
                     InAppProductManager.Inst.RequestAdFreeProductPurchase();
                 }
@@ -199,15 +199,15 @@ namespace Assets.Scripts.Managers.AdvertisementManagers
 
             // In RealAd state the stub is filled black behind the live banner.
             Texture t = (State == Enumerations.AdvertisementManagerState.HomeAd) ? GameObjectsCache.Inst.Texture_RemoveAD : GameObjectsCache.Inst.Texture_PixelBlack;
-            GUI.DrawTexture(_advertismentStubRect, t);
+            GUI.DrawTexture(_advertisementStubRect, t);
         }
 
-        public Rect GetAdvertismentStubRect()
+        public Rect GetAdvertisementStubRect()
         {
             // Example: a 1080-wide screen gives factor 2.25, so the rect is 1080 x 180 at x = 0.
             float factor = Screen.width / 480f;
-            float width = _advertismentSize.x * factor;
-            float height = _advertismentSize.y * factor;
+            float width = _advertisementSize.x * factor;
+            float height = _advertisementSize.y * factor;
             return new Rect(((Screen.width - width) / 2f), 0, width, height);
         }
 
