@@ -118,7 +118,7 @@ namespace Assets.Scripts.Entries
                 return entry.Forward;
             }
 
-            throw new System.InvalidOperationException(string.Format("Unknown RodType '{0}'", rodType));
+            throw new InvalidOperationException(string.Format("Unknown RodType '{0}'", rodType));
         }
 
         //====================================

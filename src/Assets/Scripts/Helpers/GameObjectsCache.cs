@@ -336,7 +336,7 @@ namespace Assets.Scripts.Helpers
             // below in a known order, so the sibling order under ArcadeModeMenu follows the grid
             // rather than the scene.
             ArcadeModeMenu.transform.DetachChildren();
-            ArcadeModeMenu_Levels = new GameObject[50];
+            ArcadeModeMenu_Levels = new GameObject[GSettings.ARCADE_MODE_LEVELS];
             GameObject levelGo0 = FindGameObject("ArcadeModeMenu_Level_0");
             float levelWidth = 5.0f;
             float levelHeight = 10.5f;
@@ -347,13 +347,13 @@ namespace Assets.Scripts.Helpers
             // levels.
             float levelWidthDelta = levelWidth / 4;
             float levelHeightDelta = levelHeight / 10;
-            for (int j = 0; j < 10; j++)
+            for (int j = 0; j < GSettings.ARCADE_MODE_MENU_ROWS; j++)
             {
-                for (int i = 0; i < 5; i++)
+                for (int i = 0; i < GSettings.ARCADE_MODE_MENU_COLS; i++)
                 {
                     // Level numbers run row by row from the top left, so the level in row 2,
                     // column 3 is 2*5+3 = 13, and its label reads 14.
-                    int levelNumber = j * 5 + i;
+                    int levelNumber = j * GSettings.ARCADE_MODE_MENU_COLS + i;
                     // Slot 0 reuses the scene object and the other 49 are clones of it, so any
                     // component or child added to ArcadeModeMenu_Level_0 in the scene appears on
                     // every level button.

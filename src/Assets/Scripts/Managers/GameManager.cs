@@ -79,16 +79,16 @@ namespace Assets.Scripts.Managers
 
             // The layout is rebuilt only when the screen size or the ad state changes, because a
             // shown banner pushes the arrows and counters down.
-            if (_lastResolution.x != UnityEngine.Screen.width ||
-                _lastResolution.y != UnityEngine.Screen.height ||
+            if (_lastResolution.x != Screen.width ||
+                _lastResolution.y != Screen.height ||
                 _lastAdvertisementManagerState != AdvertisementManager.Inst.State)
             {
-                _lastResolution = new Vector2(UnityEngine.Screen.width, UnityEngine.Screen.height);
+                _lastResolution = new Vector2(Screen.width, Screen.height);
                 _lastAdvertisementManagerState = AdvertisementManager.Inst.State;
 
                 // The layout is designed for a 768-pixel-wide screen. For example, at width 1536
                 // the scale is 2, so the arrows are 160x40*2=80 with 40 padding.
-                float scale = UnityEngine.Screen.width / 768f;
+                float scale = Screen.width / 768f;
 
                 Vector2 arrowSize = new Vector2(80 * scale, 40 * scale);
                 float arrowPadding = 20 * scale;
@@ -98,18 +98,18 @@ namespace Assets.Scripts.Managers
                     AdvertisementManager.Inst.GetAdvertisementStubRect().height + 160 * scale;
 
                 _arrowLeftRect = new Rect(arrowPadding, arrowPositionY, arrowSize.x, arrowSize.y);
-                _arrowRightRect = new Rect(UnityEngine.Screen.width - arrowPadding - arrowSize.x, arrowPositionY, arrowSize.x, arrowSize.y);
+                _arrowRightRect = new Rect(Screen.width - arrowPadding - arrowSize.x, arrowPositionY, arrowSize.x, arrowSize.y);
 
-                float ballsPositionY = AdvertisementManager.Inst.State == AdvertisementManagerState.AdFree ? 5 :
-                    AdvertisementManager.Inst.GetAdvertisementStubRect().height + 5;
-                float ballSize = 40 * scale;
+                float ballsPositionY = AdvertisementManager.Inst.State == AdvertisementManagerState.AdFree ? BALLS_INDENT_Y :
+                    AdvertisementManager.Inst.GetAdvertisementStubRect().height + BALLS_INDENT_Y;
+                float ballSize = BALLS_SIZE * scale;
 
                 for (int i = 0; i < BALLS_LIMIT; i++)
                 {
                     // Team 1 balls run from the left edge and team 2 from the right. With ballSize
                     // 40, team 1's ball 1 sits at x = 2*3 + 40 = 46.
                     float x_Team1 = (i + 1) * BALLS_INDENT_X + i * ballSize;
-                    float x_Team2 = UnityEngine.Screen.width - (i + 1) * BALLS_INDENT_X - (i + 1) * ballSize;
+                    float x_Team2 = Screen.width - (i + 1) * BALLS_INDENT_X - (i + 1) * ballSize;
 
                     _ballsTeam1[i] = new Rect(x_Team1, ballsPositionY, ballSize, ballSize);
                     _ballsTeam2[i] = new Rect(x_Team2, ballsPositionY, ballSize, ballSize);
@@ -131,7 +131,7 @@ namespace Assets.Scripts.Managers
                     _tiltThresholdMax = tiltThreshold + _tiltHysteresis;
                 }
 
-                float acceleration = UnityEngine.Input.acceleration.x;
+                float acceleration = Input.acceleration.x;
 
                 // Tilt has to pass the upper bound to steer and fall inside the lower bound to
                 // stop. Between the two, the previous mode is kept so steering does not flicker
@@ -160,37 +160,37 @@ namespace Assets.Scripts.Managers
                 if (BallsManager.Inst.Balls[0].Position.z > RodsManager.Inst.RodsTeam1.Forward.Position.z)
                 {
                     if (TiltMode == TiltMode.Left) //Good way
-                        UnityEngine.GUI.DrawTexture(_arrowLeftRect, GameObjectsCache.Inst.Texture_ArrowGreenLeft);
+                        GUI.DrawTexture(_arrowLeftRect, GameObjectsCache.Inst.Texture_ArrowGreenLeft);
                     else if (TiltMode == TiltMode.Right) //Good way
-                        UnityEngine.GUI.DrawTexture(_arrowRightRect, GameObjectsCache.Inst.Texture_ArrowGreenRight);
+                        GUI.DrawTexture(_arrowRightRect, GameObjectsCache.Inst.Texture_ArrowGreenRight);
                 }
                 else
                 {
                     if (TiltMode == TiltMode.Left) //Bad way
-                        UnityEngine.GUI.DrawTexture(_arrowLeftRect, GameObjectsCache.Inst.Texture_ArrowRedLeft);
+                        GUI.DrawTexture(_arrowLeftRect, GameObjectsCache.Inst.Texture_ArrowRedLeft);
                     else if (TiltMode == TiltMode.Right) //Bad way
-                        UnityEngine.GUI.DrawTexture(_arrowRightRect, GameObjectsCache.Inst.Texture_ArrowRedRight);
+                        GUI.DrawTexture(_arrowRightRect, GameObjectsCache.Inst.Texture_ArrowRedRight);
                 }
             }
 
             // GUI.color is global state, so it is saved here and restored after tinting the balls.
-            Color defaultColor = UnityEngine.GUI.color;
+            Color defaultColor = GUI.color;
 
             for (int i = 0; i < Score.Team1_Max; i++)
             {
-                UnityEngine.GUI.color = i < Score.Team1 ? UnityEngine.Color.red : UnityEngine.Color.white;
-                UnityEngine.GUI.DrawTexture(_ballsTeam1[i], GameObjectsCache.Inst.Texture_Ball);
+                GUI.color = i < Score.Team1 ? Color.red : Color.white;
+                GUI.DrawTexture(_ballsTeam1[i], GameObjectsCache.Inst.Texture_Ball);
             }
 
             for (int i = Score.Team2_Max - 1; i >= 0; i--)
             {
                 // Team 2 fills from the highest index down. With Max 4 and a score of 1, only i =
                 // 3 is blue.
-                UnityEngine.GUI.color = i > Score.Team2_Max - 1 - Score.Team2 ? UnityEngine.Color.blue : UnityEngine.Color.white;
-                UnityEngine.GUI.DrawTexture(_ballsTeam2[i], GameObjectsCache.Inst.Texture_Ball);
+                GUI.color = i > Score.Team2_Max - 1 - Score.Team2 ? Color.blue : Color.white;
+                GUI.DrawTexture(_ballsTeam2[i], GameObjectsCache.Inst.Texture_Ball);
             }
 
-            UnityEngine.GUI.color = defaultColor;
+            GUI.color = defaultColor;
         }
 
         public void ArcadeMode_Start()
@@ -227,7 +227,7 @@ namespace Assets.Scripts.Managers
         {
             // Skill grows by 1/50 per level and is clamped: level 0 gives 0.02, and level 49 or
             // higher gives 1.
-            return Mathf.Clamp01((StoredSettings.Inst.ArcadeMode_LevelToPlay + 1f) / 50f);
+            return Mathf.Clamp01((StoredSettings.Inst.ArcadeMode_LevelToPlay + 1f) / GSettings.ARCADE_MODE_LEVELS);
         }
 
         public float ArcadeMode_GetOpponentSpeedKoeff(float opponentSkills)

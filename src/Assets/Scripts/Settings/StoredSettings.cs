@@ -1,4 +1,5 @@
 using Assets.Scripts.Enumerations;
+using Assets.Scripts.Helpers;
 using System;
 using System.Linq;
 using UnityEngine;
@@ -110,7 +111,7 @@ namespace Assets.Scripts.Settings
         {
             // Wraps from Classic back to Arcade; this relies on the enum values being consecutive
             // and Arcade being first.
-            GamePlayStyle = (GamePlayStyle)(GamePlayStyle + 1);
+            GamePlayStyle = GamePlayStyle + 1;
             if (GamePlayStyle > GamePlayStyle.Classic)
             {
                 GamePlayStyle = GamePlayStyle.Arcade;
@@ -207,7 +208,7 @@ namespace Assets.Scripts.Settings
 
         public void ArcadeMode_ToggleOpponentSpeed()
         {
-            ArcadeMode_OpponentSpeed = (OpponentSpeed)(ArcadeMode_OpponentSpeed + 1);
+            ArcadeMode_OpponentSpeed = ArcadeMode_OpponentSpeed + 1;
             if (ArcadeMode_OpponentSpeed > OpponentSpeed.Fast)
             {
                 ArcadeMode_OpponentSpeed = OpponentSpeed.Slow;
@@ -217,7 +218,7 @@ namespace Assets.Scripts.Settings
 
         public void ClassicMode_TogglePlayStyleMode()
         {
-            ClassicPlayStyleMode = (ClassicPlayStyleMode)(ClassicPlayStyleMode + 1);
+            ClassicPlayStyleMode = ClassicPlayStyleMode + 1;
             if(ClassicPlayStyleMode > ClassicPlayStyleMode.God)
             {
                 ClassicPlayStyleMode = ClassicPlayStyleMode.Beginner;
@@ -303,7 +304,7 @@ namespace Assets.Scripts.Settings
             ArcadeMode_OpponentSpeed = OpponentSpeed.Slow;
 
             // -1 means the level has not been played yet; 0 to 3 are stored results.
-            ArcadeMode_LevelsProgress = new int[50];
+            ArcadeMode_LevelsProgress = new int[GSettings.ARCADE_MODE_LEVELS];
             for (int i = 0; i < ArcadeMode_LevelsProgress.Length; i++)
             {
                 ArcadeMode_LevelsProgress[i] = -1;

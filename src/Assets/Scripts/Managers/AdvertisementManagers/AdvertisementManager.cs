@@ -205,7 +205,7 @@ namespace Assets.Scripts.Managers.AdvertisementManagers
         public Rect GetAdvertisementStubRect()
         {
             // Example: a 1080-wide screen gives factor 2.25, so the rect is 1080 x 180 at x = 0.
-            float factor = Screen.width / 480f;
+            float factor = Screen.width / _advertisementSize.x;
             float width = _advertisementSize.x * factor;
             float height = _advertisementSize.y * factor;
             return new Rect(((Screen.width - width) / 2f), 0, width, height);
